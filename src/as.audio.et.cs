@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using NAudio.Wave; //NuGet Package
+
+internal sealed class TrackPlayer : cp {
+ dt buffer;
+ string currentTrack;
+ /// <summary>
+ /// Joins one WAV clip per space-separated word and plays it; returns false on unknown device, join
+ /// failure, or playback already active.
+ /// </summary>
+ protected override bool PlayTrack(string deviceName, int number, string folder, string words) {
+ base.PlayTrack(deviceName,number,folder,words);
+ // A new phrase stops the running playback so its stop handler can clear aps.
+ if(words!=currentTrack && aps!=null) aps.Stop();
+ System.Nullable<int> device=cp.aqa(deviceName);
+ if(!device.HasValue) return false;
+ try {
+ int value = device.Value;
+ apr = value;
+ string[] trackNames = words.Split(' ');
+ List<string> files = new List<string>();
+ string[] array = trackNames;
+ foreach (string text in array) {
+ files.Add(Path.Combine(folder, text + StringDecoder.LookupString(749355305)));
+ }
+ // The joined sound is rebuilt only when the phrase changes; a repeat reuses the held buffer.
+ if (words != currentTrack) {
+ try {
+ dt dt = new dt(new System.IO.MemoryStream());
+ ConcatenateWaveFiles(dt, files);
+ currentTrack = words;
+ if (buffer != null) {
+ buffer.axr();
+ buffer = null;
+ }
+ // The old buffer is released only after the new join succeeded, so a failure keeps the previous
+ // sound.
+ buffer = dt;
+ } catch (System.Exception) {
+ return false;
+ }
+ }
+ if (aps != null) {
+ return false;
+ }
+ // A buffer read past its start was played before, so wait before replaying.
+ if (buffer.Position > 1000L) {
+ System.Threading.Thread.Sleep(5000);
+ }
+ buffer.Position = 0L;
+ aps = new NAudio.Wave.WaveOutEvent();
+ aps.DeviceNumber = apr;
+ aps.PlaybackStopped += new System.EventHandler<NAudio.Wave.StoppedEventArgs>(OnPlaybackStopped);
+ NAudio.Wave.AudioFileReader reader = new NAudio.Wave.AudioFileReader(buffer);
+ reader.Volume = apt;
+ aps.Init(reader);
+ aps.Play();
+ return true;
+ } catch (System.Exception) {
+ return false;
+ }
+ }
+ protected override void __nacd7e8c4ef039452955cc188 () {
+ try {
+ if (aps != null && aps.PlaybackState != NAudio.Wave.PlaybackState.Stopped) aps.Stop();
+ }catch(ObjectDisposedException) {
+ aps=null;
+ }
+ }
+ protected override void ReleaseResources(bool disposing) {
+ if (!apv) {
+ if (aps != null) aps.Stop();
+ if (buffer != null) {
+ buffer.axr();
+ buffer = null;
+ }
+ apv = true;
+ }
+ }
+ /// <summary>
+ /// Every clip must share the first clip's wave format, or the join throws.
+ /// </summary>
+ static void ConcatenateWaveFiles(Stream output, IEnumerable<string> files) {
+ byte[] array = new byte[1024];
+ NAudio.Wave.WaveFileWriter waveFileWriter = null;
+ try {
+ using (IEnumerator<string> enumerator = files.GetEnumerator()) {
+ while (enumerator.MoveNext()) {
+ using (NAudio.Wave.WaveFileReader waveFileReader = new NAudio.Wave.WaveFileReader(enumerator.Current)) {
+ if (waveFileWriter == null) {
+ waveFileWriter = new NAudio.Wave.WaveFileWriter(output, waveFileReader.WaveFormat);
+ } else if (!waveFileReader.WaveFormat.Equals(waveFileWriter.WaveFormat)) {
+ throw new System.InvalidOperationException(StringDecoder.LookupString(749355314));
+ }
+ int num;
+ while ((num = waveFileReader.Read(array, 0, array.Length)) > 0) {
+ waveFileWriter.Write(array, 0, num);
+ }
+ }
+ }
+ }
+ } finally {
+ // Disposing the writer finalizes the header sizes for the joined data.
+ if (waveFileWriter != null) {
+ waveFileWriter.Dispose();
+ }
+ }
+ }
+ void OnPlaybackStopped(object sender, EventArgs e) {
+ aps.Dispose();
+ aps = null;
+ }
+}

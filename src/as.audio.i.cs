@@ -1,0 +1,9 @@
+using NAudio.CoreAudioApi; //NuGet Package
+using NAudio.Wave; //NuGet Package
+
+internal sealed class HashedEntry : dg {
+ public HashedEntry(string name,uint kind) : base(name) { //constructor
+ atb=kind;
+ // Kind 2 always leaves ata false.
+ if(kind==2) ata=false;}
+}
