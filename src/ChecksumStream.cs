@@ -24,6 +24,14 @@ public sealed class ChecksumStream : Stream, IDisposable
         this.leaveOpen = keepstream;
     }
 
+    public ChecksumStream( Stream stream, bool leaveOpen ) : this( leaveOpen, UnsetLength, stream, null )
+    {
+    }
+
+    public ChecksumStream( Stream stream, long length, bool leaveOpen ) : this( leaveOpen, length, stream, null )
+    {
+    }
+
     ChecksumStream( bool leaveOpen, long length, Stream stream, ChecksumAccumulator accumulator ) 
     {
         this.baseStream = stream;

@@ -1,4 +1,5 @@
 using System;
+using Archive = Ionic.Zip.ZipFile;
 
 public sealed class ExtractorOptions
 {

@@ -54,7 +54,7 @@ internal sealed class TrackPlayer : cp {
  aps = new NAudio.Wave.WaveOutEvent();
  aps.DeviceNumber = apr;
  aps.PlaybackStopped += new System.EventHandler<NAudio.Wave.StoppedEventArgs>(OnPlaybackStopped);
- NAudio.Wave.AudioFileReader reader = new NAudio.Wave.AudioFileReader(buffer);
+ NAudio.Wave.SampleProviders.SampleChannel reader = new NAudio.Wave.SampleProviders.SampleChannel(new NAudio.Wave.WaveFileReader(buffer));
  reader.Volume = apt;
  aps.Init(reader);
  aps.Play();

@@ -1,0 +1,7 @@
+sealed class FixupEntry
+{
+    public int Id;
+    public int ChildCount;
+    public int ChildOffset;
+    public int DataSize;
+}

@@ -1,0 +1,7 @@
+struct ImageHeader
+{
+    public short Magic;
+    public short Version;
+    public int HeaderSize;
+    public int SectionCount;
+}
