@@ -96,7 +96,7 @@ sealed class ImageInspector
             {
                 SectionEntry entry = new SectionEntry();
                 entry.SetKind( ( SectionKind ) BitConverter.ToInt32( block, offset ) );
-                entry.SetId( BitConverter.ToInt32( block, offset ) );
+                entry.SetId( BitConverter.ToInt32( block, offset + 4 ) );
                 entry.Count = BitConverter.ToInt32( block, offset + 8 );
                 entry.Offset = BitConverter.ToInt32( block, offset + 12 );
                 entry.Size = BitConverter.ToInt32( block, offset + 16 );
@@ -142,8 +142,6 @@ sealed class ImageInspector
             {
                 this.ParseTable( fileEntry );
             }
-
-            this.sections.Add( fileEntry );
         }
      }
 

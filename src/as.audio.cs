@@ -29,5 +29,6 @@ internal sealed class WaveOutPlayer : System.IDisposable {
  public void Dispose()
  {
  waveOut.Dispose();
+ playbackEnded.Dispose();
  }
 }

@@ -13,8 +13,8 @@ internal sealed class TrackPlayer : cp {
  /// </summary>
  protected override bool PlayTrack(string deviceName, int number, string folder, string words) {
  base.PlayTrack(deviceName,number,folder,words);
- // A new phrase stops the running playback so its stop handler can clear aps.
- if(words!=currentTrack && aps!=null) aps.Stop();
+ // A new phrase stops and lets go of the running playback at once; its stop handler disposes it.
+ if(words!=currentTrack && aps!=null) {aps.Stop(); aps=null;}
  System.Nullable<int> device=cp.aqa(deviceName);
  if(!device.HasValue) return false;
  try {
@@ -110,7 +110,7 @@ internal sealed class TrackPlayer : cp {
  }
  }
  void OnPlaybackStopped(object sender, EventArgs e) {
- aps.Dispose();
- aps = null;
+ ((NAudio.Wave.WaveOutEvent)sender).Dispose();
+ if (aps == sender) aps = null;
  }
 }

@@ -31,7 +31,11 @@ public class SoundTests
  [Fact]
  public void TrackPlayerPlaysAPhrase() {
  string folder = WriteClips();
- using (cp player = new TrackPlayer()) Assert.True(player.Play(Device, 0, folder, "one two"));
+ using (cp player = new TrackPlayer()) {
+ Assert.True(player.Play(Device, 0, folder, "one two"));
+ // A new phrase replaces the one still playing.
+ Assert.True(player.Play(Device, 0, folder, "two one"));
+ }
  }
 
  [Fact]
