@@ -13,7 +13,7 @@ ImageInspector inspector = new ImageInspector( new FileInfo( args[ 1 ] ) );
 inspector.Load();
 Console.WriteLine( $"{args[ 1 ]}: {string.Join( ", ", inspector.GetNames() )}" );
 
-using( cp player = new TrackPlayer() )
+using( SoundPlayer player = new TrackPlayer() )
 {
     bool played = player.Play( args[ 2 ], 0, args[ 3 ], args[ 4 ] );
     Console.WriteLine( $"\"{args[ 4 ]}\" on {args[ 2 ]}: {( played ? "played" : "not played" )}" );

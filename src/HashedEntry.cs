@@ -1,9 +1,9 @@
 using NAudio.CoreAudioApi; //NuGet Package
 using NAudio.Wave; //NuGet Package
 
-internal sealed class HashedEntry : dg {
+internal sealed class HashedEntry : KeyedEntry {
  public HashedEntry(string name,uint kind) : base(name) { //constructor
- atb=kind;
+ this.kind=kind;
  // Kind 2 always leaves ata false.
  if(kind==2) ata=false;}
 }

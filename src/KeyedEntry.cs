@@ -1,8 +1,8 @@
-internal abstract class dg {
+internal abstract class KeyedEntry {
  protected bool ata;
- protected uint atb;
+ protected uint kind;
  readonly uint hash;
- protected dg(string name)
+ protected KeyedEntry(string name)
  {hash=Fnv1aHash.ComputeHash(name);}
  public uint GetHash()
  {return hash;}

@@ -1,6 +1,6 @@
-// Ignores Dispose, so the joined sound outlives its WaveFileWriter; axr() releases it for real.
-internal sealed class dt : NAudio.Utils.IgnoreDisposeStream {
- public dt(System.IO.Stream stream) : base(stream) {}
- public void axr()
+// Ignores Dispose, so the joined sound outlives its WaveFileWriter; Release() disposes it for real.
+internal sealed class SoundBuffer : NAudio.Utils.IgnoreDisposeStream {
+ public SoundBuffer(System.IO.Stream stream) : base(stream) {}
+ public void Release()
  {SourceStream.Dispose();}
 }

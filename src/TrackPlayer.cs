@@ -4,8 +4,8 @@ using System.IO;
 using System.Threading;
 using NAudio.Wave; //NuGet Package
 
-internal sealed class TrackPlayer : cp {
- dt buffer;
+internal sealed class TrackPlayer : SoundPlayer {
+ SoundBuffer buffer;
  string currentTrack;
  /// <summary>
  /// Joins one WAV clip per space-separated word and plays it; returns false on unknown device, join
@@ -14,12 +14,12 @@ internal sealed class TrackPlayer : cp {
  protected override bool PlayTrack(string deviceName, int number, string folder, string words) {
  base.PlayTrack(deviceName,number,folder,words);
  // A new phrase stops and lets go of the running playback at once; its stop handler disposes it.
- if(words!=currentTrack && aps!=null) {aps.Stop(); aps=null;}
- System.Nullable<int> device=cp.aqa(deviceName);
+ if(words!=currentTrack && waveOut!=null) {waveOut.Stop(); waveOut=null;}
+ System.Nullable<int> device=SoundPlayer.FindDevice(deviceName);
  if(!device.HasValue) return false;
  try {
  int value = device.Value;
- apr = value;
+ deviceNumber = value;
  string[] trackNames = words.Split(' ');
  List<string> files = new List<string>();
  string[] array = trackNames;
@@ -29,21 +29,21 @@ internal sealed class TrackPlayer : cp {
  // The joined sound is rebuilt only when the phrase changes; a repeat reuses the held buffer.
  if (words != currentTrack) {
  try {
- dt dt = new dt(new System.IO.MemoryStream());
- ConcatenateWaveFiles(dt, files);
+ SoundBuffer joined = new SoundBuffer(new System.IO.MemoryStream());
+ ConcatenateWaveFiles(joined, files);
  currentTrack = words;
  if (buffer != null) {
- buffer.axr();
+ buffer.Release();
  buffer = null;
  }
  // The old buffer is released only after the new join succeeded, so a failure keeps the previous
  // sound.
- buffer = dt;
+ buffer = joined;
  } catch (System.Exception) {
  return false;
  }
  }
- if (aps != null) {
+ if (waveOut != null) {
  return false;
  }
  // A buffer read past its start was played before, so wait before replaying.
@@ -51,33 +51,33 @@ internal sealed class TrackPlayer : cp {
  System.Threading.Thread.Sleep(5000);
  }
  buffer.Position = 0L;
- aps = new NAudio.Wave.WaveOutEvent();
- aps.DeviceNumber = apr;
- aps.PlaybackStopped += new System.EventHandler<NAudio.Wave.StoppedEventArgs>(OnPlaybackStopped);
+ waveOut = new NAudio.Wave.WaveOutEvent();
+ waveOut.DeviceNumber = deviceNumber;
+ waveOut.PlaybackStopped += new System.EventHandler<NAudio.Wave.StoppedEventArgs>(OnPlaybackStopped);
  NAudio.Wave.SampleProviders.SampleChannel reader = new NAudio.Wave.SampleProviders.SampleChannel(new NAudio.Wave.WaveFileReader(buffer));
- reader.Volume = apt;
- aps.Init(reader);
- aps.Play();
+ reader.Volume = volume;
+ waveOut.Init(reader);
+ waveOut.Play();
  return true;
  } catch (System.Exception) {
  return false;
  }
  }
- protected override void __nacd7e8c4ef039452955cc188 () {
+ protected override void StopPlayback () {
  try {
- if (aps != null && aps.PlaybackState != NAudio.Wave.PlaybackState.Stopped) aps.Stop();
+ if (waveOut != null && waveOut.PlaybackState != NAudio.Wave.PlaybackState.Stopped) waveOut.Stop();
  }catch(ObjectDisposedException) {
- aps=null;
+ waveOut=null;
  }
  }
  protected override void ReleaseResources(bool disposing) {
- if (!apv) {
- if (aps != null) aps.Stop();
+ if (!disposed) {
+ if (waveOut != null) waveOut.Stop();
  if (buffer != null) {
- buffer.axr();
+ buffer.Release();
  buffer = null;
  }
- apv = true;
+ disposed = true;
  }
  }
  /// <summary>
@@ -111,6 +111,6 @@ internal sealed class TrackPlayer : cp {
  }
  void OnPlaybackStopped(object sender, EventArgs e) {
  ((NAudio.Wave.WaveOutEvent)sender).Dispose();
- if (aps == sender) aps = null;
+ if (waveOut == sender) waveOut = null;
  }
 }

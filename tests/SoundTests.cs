@@ -31,7 +31,7 @@ public class SoundTests
  [Fact]
  public void TrackPlayerPlaysAPhrase() {
  string folder = WriteClips();
- using (cp player = new TrackPlayer()) {
+ using (SoundPlayer player = new TrackPlayer()) {
  Assert.True(player.Play(Device, 0, folder, "one two"));
  // A new phrase replaces the one still playing.
  Assert.True(player.Play(Device, 0, folder, "two one"));
@@ -41,7 +41,7 @@ public class SoundTests
  [Fact]
  public void TrackPlayerRefusesUnknownDeviceMissingClipAndUnlikeFormats() {
  string folder = WriteClips();
- using (cp player = new TrackPlayer()) {
+ using (SoundPlayer player = new TrackPlayer()) {
  Assert.False(player.Play("No such device", 0, folder, "one two"));
  Assert.False(player.Play(Device, 0, folder, "one three"));
  Assert.False(player.Play(Device, 0, folder, "one odd"));
