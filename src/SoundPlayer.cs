@@ -15,8 +15,7 @@ internal abstract class SoundPlayer : IDisposable {
  {StopPlayback();}
  public void Dispose()
  {ReleaseResources(true);}
- protected virtual bool PlayTrack(string deviceName,int number,string folder,string words)
- {return false;}
+ protected abstract bool PlayTrack(string deviceName,int number,string folder,string words);
  protected abstract void StopPlayback();
  protected abstract void ReleaseResources(bool disposing);
  // The wave-out device number whose product name is deviceName, or null.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using NAudio.Wave; //NuGet Package
+using NAudio.Wave.SampleProviders;
 
 internal sealed class TrackPlayer : SoundPlayer {
  SoundBuffer buffer;
@@ -12,24 +13,21 @@ internal sealed class TrackPlayer : SoundPlayer {
  /// failure, or playback already active.
  /// </summary>
  protected override bool PlayTrack(string deviceName, int number, string folder, string words) {
- base.PlayTrack(deviceName,number,folder,words);
  // A new phrase stops and lets go of the running playback at once; its stop handler disposes it.
  if(words!=currentTrack && waveOut!=null) {waveOut.Stop(); waveOut=null;}
- System.Nullable<int> device=SoundPlayer.FindDevice(deviceName);
+ int? device=FindDevice(deviceName);
  if(!device.HasValue) return false;
  try {
- int value = device.Value;
- deviceNumber = value;
+ deviceNumber = device.Value;
  string[] trackNames = words.Split(' ');
  List<string> files = new List<string>();
- string[] array = trackNames;
- foreach (string text in array) {
- files.Add(Path.Combine(folder, text + StringDecoder.LookupString(749355305)));
+ foreach (string word in trackNames) {
+ files.Add(Path.Combine(folder, word + StringDecoder.LookupString(749355305)));
  }
  // The joined sound is rebuilt only when the phrase changes; a repeat reuses the held buffer.
  if (words != currentTrack) {
  try {
- SoundBuffer joined = new SoundBuffer(new System.IO.MemoryStream());
+ SoundBuffer joined = new SoundBuffer(new MemoryStream());
  ConcatenateWaveFiles(joined, files);
  currentTrack = words;
  if (buffer != null) {
@@ -39,7 +37,7 @@ internal sealed class TrackPlayer : SoundPlayer {
  // The old buffer is released only after the new join succeeded, so a failure keeps the previous
  // sound.
  buffer = joined;
- } catch (System.Exception) {
+ } catch (Exception) {
  return false;
  }
  }
@@ -48,24 +46,24 @@ internal sealed class TrackPlayer : SoundPlayer {
  }
  // A buffer read past its start was played before, so wait before replaying.
  if (buffer.Position > 1000L) {
- System.Threading.Thread.Sleep(5000);
+ Thread.Sleep(5000);
  }
  buffer.Position = 0L;
- waveOut = new NAudio.Wave.WaveOutEvent();
+ waveOut = new WaveOutEvent();
  waveOut.DeviceNumber = deviceNumber;
- waveOut.PlaybackStopped += new System.EventHandler<NAudio.Wave.StoppedEventArgs>(OnPlaybackStopped);
- NAudio.Wave.SampleProviders.SampleChannel reader = new NAudio.Wave.SampleProviders.SampleChannel(new NAudio.Wave.WaveFileReader(buffer));
+ waveOut.PlaybackStopped += OnPlaybackStopped;
+ SampleChannel reader = new SampleChannel(new WaveFileReader(buffer));
  reader.Volume = volume;
  waveOut.Init(reader);
  waveOut.Play();
  return true;
- } catch (System.Exception) {
+ } catch (Exception) {
  return false;
  }
  }
  protected override void StopPlayback () {
  try {
- if (waveOut != null && waveOut.PlaybackState != NAudio.Wave.PlaybackState.Stopped) waveOut.Stop();
+ if (waveOut != null && waveOut.PlaybackState != PlaybackState.Stopped) waveOut.Stop();
  }catch(ObjectDisposedException) {
  waveOut=null;
  }
@@ -84,21 +82,19 @@ internal sealed class TrackPlayer : SoundPlayer {
  /// Every clip must share the first clip's wave format, or the join throws.
  /// </summary>
  static void ConcatenateWaveFiles(Stream output, IEnumerable<string> files) {
- byte[] array = new byte[1024];
- NAudio.Wave.WaveFileWriter waveFileWriter = null;
+ byte[] chunk = new byte[1024];
+ WaveFileWriter waveFileWriter = null;
  try {
- using (IEnumerator<string> enumerator = files.GetEnumerator()) {
- while (enumerator.MoveNext()) {
- using (NAudio.Wave.WaveFileReader waveFileReader = new NAudio.Wave.WaveFileReader(enumerator.Current)) {
+ foreach (string file in files) {
+ using (WaveFileReader waveFileReader = new WaveFileReader(file)) {
  if (waveFileWriter == null) {
- waveFileWriter = new NAudio.Wave.WaveFileWriter(output, waveFileReader.WaveFormat);
+ waveFileWriter = new WaveFileWriter(output, waveFileReader.WaveFormat);
  } else if (!waveFileReader.WaveFormat.Equals(waveFileWriter.WaveFormat)) {
- throw new System.InvalidOperationException(StringDecoder.LookupString(749355314));
+ throw new InvalidOperationException(StringDecoder.LookupString(749355314));
  }
- int num;
- while ((num = waveFileReader.Read(array, 0, array.Length)) > 0) {
- waveFileWriter.Write(array, 0, num);
- }
+ int read;
+ while ((read = waveFileReader.Read(chunk, 0, chunk.Length)) > 0) {
+ waveFileWriter.Write(chunk, 0, read);
  }
  }
  }
@@ -110,7 +106,7 @@ internal sealed class TrackPlayer : SoundPlayer {
  }
  }
  void OnPlaybackStopped(object sender, EventArgs e) {
- ((NAudio.Wave.WaveOutEvent)sender).Dispose();
+ ((WaveOutEvent)sender).Dispose();
  if (waveOut == sender) waveOut = null;
  }
 }
