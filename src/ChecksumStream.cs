@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Security;
 
 public sealed class ChecksumStream : Stream, IDisposable
 {
@@ -42,7 +41,7 @@ public sealed class ChecksumStream : Stream, IDisposable
 
     public override int Read( byte[] bfr, int pos, int nmbr)
     {
-        int bak_nmbr = nmbr;
+        int toRead = nmbr;
 
         if( this.length != UnsetLength )
         {
@@ -53,10 +52,10 @@ public sealed class ChecksumStream : Stream, IDisposable
 
             long ned = this.length - this.accumulator.GetTotalBytes();
             if(ned < nmbr)
-                bak_nmbr = (int)ned;
+                toRead = (int)ned;
         }
 
-        int rlen = this.baseStream.Read(bfr, pos, bak_nmbr);
+        int rlen = this.baseStream.Read(bfr, pos, toRead);
 
         if(rlen > 0)
         {
@@ -68,9 +67,7 @@ public sealed class ChecksumStream : Stream, IDisposable
 
     public override void Write(byte[] bfr, int pos, int nmbr)
     {
-        int bak_nmbr = nmbr;
-
-        if(bak_nmbr > 0)
+        if(nmbr > 0)
         {
             this.accumulator.Update(bfr, pos, nmbr);
         }

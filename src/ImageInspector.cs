@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security;
 
 sealed class ImageInspector
 {
@@ -53,18 +52,14 @@ sealed class ImageInspector
 
             fs.Read(buffer, 0, 56);
 
-            short magic = BitConverter.ToInt16( buffer, 0 );
-
-            this.header.Magic = magic;
+            this.header.Magic = BitConverter.ToInt16( buffer, 0 );
 
             if (this.header.Magic != 513)
             {
                 return(success);
             }
 
-            magic = BitConverter.ToInt16( buffer, 2 );
-
-            this.header.Version = magic;
+            this.header.Version = BitConverter.ToInt16( buffer, 2 );
 
             if (this.header.Version != 6546)
             {
@@ -309,9 +304,9 @@ sealed class ImageInspector
     {
         NameListReader stringReader = new NameListReader( this.data, childOffset );
 
-        foreach(string strt in stringReader.ReadNames())
+        foreach(string name in stringReader.ReadNames())
         {
-            this.GetNames().Add(strt);
+            this.GetNames().Add(name);
         }
 
         childOffset = stringReader.GetOffset();
