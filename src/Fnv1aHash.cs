@@ -7,7 +7,7 @@ sealed class Fnv1aHash
 			var hash = 2166136261u;
 			int i = 0;
 			while(i < text.Length) {
-			hash = ((uint)text[i] ^ hash) * 16777619u;
+			hash = (text[i] ^ hash) * 16777619u;
 			i++;}
 			return hash;
 		}

@@ -1,6 +1,3 @@
-using NAudio.CoreAudioApi; //NuGet Package
-using NAudio.Wave; //NuGet Package
-
 internal sealed class HashedEntry : KeyedEntry {
  public HashedEntry(string name,uint kind) : base(name) { //constructor
  this.kind=kind;
